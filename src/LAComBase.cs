@@ -476,6 +476,7 @@ namespace LicenseAccountConsole
             {
                 // On success the settings are saved back, so the language that loaded is stored.
                 case OlyDataKeep.GlossaryResult.PRO_OK:
+                    LangOp.strLanguage = lang;
                     LangOp.saveConfiguration();
                     break;
                 //--- 2015/02/16 リンク情報がない場合、エラー

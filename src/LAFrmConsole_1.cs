@@ -283,8 +283,10 @@ namespace LicenseAccountConsole
 
 			// This runs on every resize, so the Close item of the system menu is grayed again
 			// after the window is maximized or restored. Passing 0 to GetSystemMenu returns the
-			// menu copy that can be changed.
-			if (_blnStartForm) {
+			// menu copy that can be changed. A resize before the window exists (the designer's
+			// scaling) is skipped, so reading Handle does not create the window before the MDI
+			// parent shows it.
+			if (_blnStartForm && ((LAFrmConsole)sender).IsHandleCreated) {
 				IntPtr lngSystemMenu = GetSystemMenu(((LAFrmConsole)sender).Handle, 0);
 				//最大化・復元で×ボタンでないと閉じないように修正
 				EnableMenuItem(lngSystemMenu, SC_CLOSE, MF_GRAYED);
@@ -413,14 +415,14 @@ namespace LicenseAccountConsole
 
 				switch (clsParent.OutAccountType) {
 					case LAFrmMain.enumOutListStatus.OnlineUsers:
-						// The filter compares the display status with the literal texts
-						// "Connected" and "Disconnected", not with the codes "01" and "10".
-						if ((string)_aryStatusData[i] != "Connected") {
+						// The filter compares the display status with the glossary's status
+						// texts, not with the codes "01" and "10".
+						if ((string)_aryStatusData[i] != clsParent.clsCombase.DispConnect) {
 							continue;
 						}
 						break;
 					case LAFrmMain.enumOutListStatus.OfflineUsers:
-						if ((string)_aryStatusData[i] != "Disconnected") {
+						if ((string)_aryStatusData[i] != clsParent.clsCombase.DispDisconnect) {
 							continue;
 						}
 						break;
