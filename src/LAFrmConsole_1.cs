@@ -723,6 +723,8 @@ namespace LicenseAccountConsole
 				WebResponse rsp = req.GetResponse();
 				StreamReader reader = new StreamReader(rsp.GetResponseStream(), System.Text.Encoding.UTF8);
 				ReceiveFromService(reader);
+				// 応答を閉じて接続を返す（閉じないと同時接続数の上限で次の要求が待たされる）
+				rsp.Close();
 
 				//成功した情報を返す
 				return true;

@@ -20,7 +20,7 @@ namespace LicenseAccountConsole.Tests
     /// While it lives, every modal window that opens is handled from the message loop: a message
     /// box is read and closed, any other dialog goes to the next handler (or is closed).
     /// </summary>
-    sealed class Dialogs : IDisposable
+    public sealed class Dialogs : IDisposable
     {
         private readonly Timer _timer = new Timer { Interval = 50 };
         private readonly HashSet<Form> _seen = new HashSet<Form>();
@@ -66,7 +66,7 @@ namespace LicenseAccountConsole.Tests
         }
     }
 
-    static class Ui
+    public static class Ui
     {
         private const BindingFlags cALL = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 
@@ -78,6 +78,20 @@ namespace LicenseAccountConsole.Tests
                 if (field != null)
                 {
                     return (T)field.GetValue(target is Type ? null : target);
+                }
+            }
+            throw new MissingFieldException(name);
+        }
+
+        public static void Set(object target, string name, object value)
+        {
+            for (Type type = target.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, cALL);
+                if (field != null)
+                {
+                    field.SetValue(target, value);
+                    return;
                 }
             }
             throw new MissingFieldException(name);
@@ -131,7 +145,7 @@ namespace LicenseAccountConsole.Tests
     }
 
     /// <summary>The license service stand-in, started on a free port with the sample state.</summary>
-    sealed class Service : IDisposable
+    public sealed class Service : IDisposable
     {
         public readonly int Port;
         private readonly Process _process;
@@ -179,7 +193,7 @@ namespace LicenseAccountConsole.Tests
     /// A service with the sample state and the main window opened on it as Program does, shown
     /// with its first console, in the language given.
     /// </summary>
-    abstract class ConsoleTest : IDisposable
+    public abstract class ConsoleTest : IDisposable
     {
         protected readonly Service Service = new Service();
         protected LAFrmMain Main;
