@@ -85,12 +85,12 @@ namespace LicenseAccountConsole.Tests
 
         public static void Set(object target, string name, object value)
         {
-            for (Type type = target.GetType(); type != null; type = type.BaseType)
+            for (Type type = target as Type ?? target.GetType(); type != null; type = type.BaseType)
             {
                 FieldInfo field = type.GetField(name, cALL);
                 if (field != null)
                 {
-                    field.SetValue(target, value);
+                    field.SetValue(target is Type ? null : target, value);
                     return;
                 }
             }
