@@ -174,7 +174,7 @@ namespace LicenseAccountConsole.Tests
         }
 
         [Fact]
-        public void StoppedServiceShowsTheConnectionErrorAndAnEmptyList()
+        public void StoppedServiceShowsTheConnectionErrors()
         {
             using (Dialogs dialogs = new Dialogs())
             {
@@ -184,6 +184,7 @@ namespace LicenseAccountConsole.Tests
                 Assert.Empty(ActiveConsole.lvwAccount.Items);
                 Assert.Equal(new[] { Main.clsCombase.SYSERRC04 }, dialogs.Messages);
             }
+            Assert.Equal(new[] { Main.clsCombase.SYSERRL05 }, Register("5D000004-NEW", ""));
         }
 
         [Fact]

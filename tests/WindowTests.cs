@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using LicenseAccountConsole;
 using LicenseAccountConsole.Configuration;
@@ -84,7 +85,7 @@ namespace LicenseAccountConsole.Tests
             }
             try
             {
-                Assert.Equal(new[] { "About License Manager", "Version " + Application.ProductVersion, "User ID : Hanako", "Company name : Example Co." }, About());
+                Assert.Equal(new[] { "About License Manager", "Version " + typeof(LAFrmMain).Assembly.GetCustomAttribute<AssemblyInformationalVersionAttribute>().InformationalVersion, "User ID : Hanako", "Company name : Example Co." }, About());
             }
             finally
             {
