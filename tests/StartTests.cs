@@ -1,8 +1,13 @@
 using System;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Net;
+using System.Threading;
 using System.Windows.Forms;
 using LicenseAccountConsole;
+using LicenseAccountConsole.Configuration;
+using LicenseAccountConsole.Configuration.XML;
 using Microsoft.Win32;
 using Xunit;
 
@@ -63,6 +68,25 @@ namespace LicenseAccountConsole.Tests
                 {
                     Ui.UseLanguage("ENU");
                 }
+            }
+        }
+
+        [Fact]
+        public void FirstStartUsesAndKeepsTheSystemLanguage()
+        {
+            File.Delete(LMLicenseManagerXML.convAbsoluteFilePath("LMConfig.xml"));
+            Ui.Set(typeof(LMOptionConfiguration), "_clsConfiguration", null);
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("ja-JP");
+            try
+            {
+                Assert.Equal("ファイル(&F)", new LAComBase().toolbarFile);
+                Assert.Contains("<Language>JPN</Language>", File.ReadAllText(LMLicenseManagerXML.convAbsoluteFilePath("LMConfig.xml")));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+                Ui.UseLanguage("ENU");
             }
         }
 
