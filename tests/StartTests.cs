@@ -17,42 +17,6 @@ namespace LicenseAccountConsole.Tests
     {
         private const string cPORT_KEY = @"SOFTWARE\MINOZA\DSSPlayerPro\License Manager";
 
-        private sealed class Started : ConsoleTest
-        {
-            public LAFrmMain Open()
-            {
-                base.Open();
-                return Main;
-            }
-
-            public LAFrmConsole First
-            {
-                get { return ActiveConsole; }
-            }
-        }
-
-        [Fact]
-        public void MainWindowOpensFirstConsoleInTheGlossaryTexts()
-        {
-            using (Started started = new Started())
-            using (Dialogs dialogs = new Dialogs())
-            {
-                LAFrmMain main = started.Open();
-
-                Assert.StartsWith("License Manager - " + Environment.MachineName, main.Text);
-                Assert.Equal(new[] { "&File", "&Action", "&View", "&Window", "&Help" },
-                    new[] { "FileTSItem", "ActionTMItem", "ViewTSItem", "WindowTSItem", "HelpTSItem" }.Select(n => Ui.Get<ToolStripItem>(main, n).Text));
-                TreeNode root = Ui.Get<TreeView>(started.First, "treeView").Nodes[0];
-                Assert.Equal("PC(" + Dns.GetHostName() + ")", root.Text);
-                Assert.Equal(new[] { "License", "Users" }, root.Nodes.Cast<TreeNode>().Select(n => n.Text));
-                Assert.Equal(new[] { "License Key", "Licenses", "Module", "Registration Date" },
-                    started.First.lvwLicense.Columns.Cast<ColumnHeader>().Select(c => c.Text));
-                Assert.True(started.First.Visible);
-                Assert.Equal(FormWindowState.Maximized, started.First.WindowState);
-                Assert.Empty(dialogs.Messages);
-            }
-        }
-
         [Fact]
         public void MissingLanguageFileStopsTheStart()
         {
@@ -101,6 +65,32 @@ namespace LicenseAccountConsole.Tests
             {
                 Assert.False((bool)Ui.Call(typeof(LAFrmMain).Assembly.GetType("LicenseAccountConsole.Program"), "GetPortNum"));
                 Assert.Equal(new[] { new LAComBase().SYSERRC07 }, dialogs.Messages);
+            }
+        }
+    }
+
+    /// <summary>The main window as Program opens it with a port.</summary>
+    public class MainWindowTests : ConsoleTest
+    {
+        [Fact]
+        public void MainWindowOpensFirstConsoleInTheGlossaryTexts()
+        {
+            using (Dialogs dialogs = new Dialogs())
+            {
+                Open();
+                LAFrmMain main = Main;
+
+                Assert.StartsWith("License Manager - " + Environment.MachineName, main.Text);
+                Assert.Equal(new[] { "&File", "&Action", "&View", "&Window", "&Help" },
+                    new[] { "FileTSItem", "ActionTMItem", "ViewTSItem", "WindowTSItem", "HelpTSItem" }.Select(n => Ui.Get<ToolStripItem>(main, n).Text));
+                TreeNode root = Ui.Get<TreeView>(ActiveConsole, "treeView").Nodes[0];
+                Assert.Equal("PC(" + Dns.GetHostName() + ")", root.Text);
+                Assert.Equal(new[] { "License", "Users" }, root.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Equal(new[] { "License Key", "Licenses", "Module", "Registration Date" },
+                    ActiveConsole.lvwLicense.Columns.Cast<ColumnHeader>().Select(c => c.Text));
+                Assert.True(ActiveConsole.Visible);
+                Assert.Equal(FormWindowState.Maximized, ActiveConsole.WindowState);
+                Assert.Empty(dialogs.Messages);
             }
         }
     }
