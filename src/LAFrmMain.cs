@@ -320,6 +320,7 @@ namespace LicenseAccountConsole
             FileLR.Enabled = false;                     //  権利登録ボタンを非活性化
             this.clsReg = new LAFrmRegistration(this);  //  オブジェクト生成
             this.clsReg.ShowDialog();                   //  権利登録_フォーム表示 モーダルダイアログ
+            this.clsReg.Dispose();                      //  閉じたダイアログを破棄
         }
 
         //------------------------------

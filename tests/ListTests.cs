@@ -170,6 +170,11 @@ namespace LicenseAccountConsole.Tests
             Assert.Equal(new[] { "Dictation The license key could not be registered." }, Register("5D000004-NEW", ""));
             Assert.Equal(new[] { "Transcription The license key could not be registered." }, Register("", "7T00ZZZZ"));
             Assert.Equal(new[] { "Enter a license key to register." }, Register("", ""));
+
+            // A dialog left undisposed after a message is finalized later, and under Mono that can end the program.
+            Assert.True(Ui.Get<Form>(Main, "clsReg").IsDisposed);
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
             Assert.Equal(5, ActiveConsole.lvwLicense.Items.Count);
         }
 
