@@ -55,6 +55,21 @@ namespace LicenseAccountConsole.Tests
         }
 
         [Fact]
+        public void StartKeepsTheDefaultAndRewritesABrokenOrIncompleteSettingsFile()
+        {
+            string path = LMLicenseManagerXML.convAbsoluteFilePath("LMConfig.xml");
+            // 途中で切れたファイル、Option要素のないファイル、General要素のないファイル
+            foreach (string content in new[] { "<LicenseManagerConfigurations><Option><General><Language>JPN",
+                "<LicenseManagerConfigurations version=\"1.0\"/>", "<LicenseManagerConfigurations><Option/></LicenseManagerConfigurations>" })
+            {
+                File.WriteAllText(path, content);
+                Ui.Set(typeof(LMOptionConfiguration), "_clsConfiguration", null);
+                Assert.Equal("&File", new LAComBase().toolbarFile);
+                Assert.Contains("<Language>ENU</Language>", File.ReadAllText(path));
+            }
+        }
+
+        [Fact]
         public void WithoutServerPortTheStartShowsSYSERRC07()
         {
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(cPORT_KEY))

@@ -82,6 +82,7 @@ namespace LicenseAccountConsole.Configuration
                         this.strLanguage = objLanguage.ToString();
 
                     }
+                    objTempLmian.Close();
                 }
             }
             catch (Exception)
@@ -139,7 +140,8 @@ namespace LicenseAccountConsole.Configuration
                             // オプションノードの取得
                             XmlNode clsLMOptConfNode = clsDoc.SelectSingleNode("/LicenseManagerConfigurations/Option");
 
-                            clsTmp.setProperty(clsLMOptConfNode);
+                            // Option要素がなければ既定値のまま
+                            if (clsLMOptConfNode != null) clsTmp.setProperty(clsLMOptConfNode);
                         }
                         catch (ArgumentException)
                         {
@@ -194,6 +196,8 @@ namespace LicenseAccountConsole.Configuration
 
             // General
             objOptionGeneral = clsData.SelectSingleNode("General");
+            // General要素がなければ現在の値のまま
+            if (objOptionGeneral == null) return;
 
             try
             {

@@ -171,6 +171,11 @@ namespace LicenseAccountConsole.Configuration.XML
                 {
                     clsXmlDoc.Save(AbsoluteFilePath);
                 }
+                catch (XmlException)
+                {
+                    // 壊れたファイルは新しい設定値で上書きする
+                    clsXmlDoc.Save(AbsoluteFilePath);
+                }
             }
         }
         #endregion
@@ -275,9 +280,9 @@ namespace LicenseAccountConsole.Configuration.XML
 					accessControl.RemoveAccessRule( fileSystemAccessRule );
 				}
 
-                // フルアクセスの所属ユーザーを追加作成する
+                // 変更権限の所属ユーザーを追加作成する（アクセス権の変更・所有権の取得は与えない）
                 FileSystemAccessRule accessRule = new FileSystemAccessRule( cMT_EVERYONE_USER_NAME ,
-                                                                            FileSystemRights.FullControl,
+                                                                            FileSystemRights.Modify,
                                                                             InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit ,
                                                                             PropagationFlags.None,
                                                                             AccessControlType.Allow );
