@@ -730,9 +730,9 @@ namespace LicenseAccountConsole
 				return true;
 				//ソケット通信応答接続失敗
 			} catch (System.Net.WebException) {
-				// Clearing the stored response makes the next ReadXML return 0, so the list stays
-				// empty after a failed connection. blnListRefreshflg only decides whether the
-				// error box appears.
+				// Clearing the stored response makes the next ReadXML return 0, so the list is
+				// empty after a failed connection until a view asks the service again.
+				// blnListRefreshflg only decides whether the error box appears.
 				_stbReceiveData = null;
 				if (blnListRefreshflg) {
 					MessageBox.Show(clsParent.clsCombase.SYSERRC04, clsParent.clsCombase.strSYSmessageLicenseTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -907,8 +907,8 @@ namespace LicenseAccountConsole
 			lvwAccount.Items.Clear();
 
 			try {
-				// The last response is reused when it reported "0000" or when nothing has been
-				// received. Otherwise the account list is requested again.
+				// The last response is reused when it reported "0000". Otherwise, or when nothing
+				// is stored, the account list is requested again.
 				if (!GetResultSimpleCHK()) {
 					StringBuilder stbAccount = new StringBuilder();
 					stbAccount = CreateComGetAllAccount();
@@ -1517,9 +1517,9 @@ namespace LicenseAccountConsole
 					nCheckflg = true;
 				}
 			} else {
-				// Having no stored response also counts as success, so callers send no new request
-				// in that case.
-				nCheckflg = true;
+				// Having no stored response (for example after a failed connection) counts as a
+				// failure, so callers send a new request.
+				nCheckflg = false;
 			}
 			return nCheckflg;
 		}
