@@ -163,6 +163,7 @@ namespace LicenseAccountConsole
             {
                 System.IO.File.Delete(_strStartShortcutPath); //言語の異なるショートカットを削除
             }
+            base.Dispose(); //フォームのリソースを解放
         }
 
         #endregion
@@ -226,9 +227,11 @@ namespace LicenseAccountConsole
                 {
                     //インストールパス
                     string strInstallPath = regkeyLMInstall.GetValue(cREGVAL_PATH).ToString();
+                    regkeyLMInstall.Close();
 
                     // Lookup order is <install>\i18n\<lang>\LicenseManager.chm, then
-                    // <install>\i18n\ENU\LicenseManager.chm when the language file is missing.
+                    // <install>\i18n\ENU\LicenseManager.chm when the language file is missing. With
+                    // neither installed, the help path is left empty.
                     _strHelpFilePath = Path.Combine(strInstallPath, cLANGUAGEPATH);
                     string _strhelpFilePath_temp = Path.Combine(_strHelpFilePath, clsCombase.GlossaryLibApi.GetInitLanguage());
                     _strhelpFilePath_temp = Path.Combine(_strhelpFilePath_temp, cHELPFILEPATH);
@@ -239,7 +242,7 @@ namespace LicenseAccountConsole
                     else
                     {
                         _strHelpFilePath = Path.Combine(_strHelpFilePath, Path.Combine("ENU", cHELPFILEPATH));
-                        System.IO.File.Exists(_strHelpFilePath);
+                        if (!System.IO.File.Exists(_strHelpFilePath)) _strHelpFilePath = "";
                     }
                 }
 

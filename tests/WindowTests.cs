@@ -176,8 +176,11 @@ namespace LicenseAccountConsole.Tests
         {
             string install = Path.Combine(Path.GetTempPath(), "install-" + Guid.NewGuid());
             string japanese = Path.Combine(install, "i18n", "JPN", "LicenseManager.chm");
+            string english = Path.Combine(install, "i18n", "ENU", "LicenseManager.chm");
             Directory.CreateDirectory(Path.GetDirectoryName(japanese));
+            Directory.CreateDirectory(Path.GetDirectoryName(english));
             File.WriteAllText(japanese, "");
+            File.WriteAllText(english, "");
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(cINSTALL_KEY))
             {
                 key.SetValue("Path", install);
@@ -195,7 +198,7 @@ namespace LicenseAccountConsole.Tests
                 File.Delete(japanese);
                 Main.Close();
                 Open("JPN");
-                Assert.Equal(Path.Combine(install, "i18n", "ENU", "LicenseManager.chm"), Main.HelpFilePath);
+                Assert.Equal(english, Main.HelpFilePath);
             }
             finally
             {
