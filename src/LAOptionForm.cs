@@ -144,10 +144,11 @@ namespace LicenseAccountConsole
                     // conf情報をファイルに出力
                     _clsLocConfiguration.saveConfiguration();
 
-                    _clsLocConfiguration.languageChangedFlag = true;
+                    // 言語の選択が変わったときだけ変更フラグを立てる
+                    if ( !_strCboLangText.Equals( cboLanguage.Text ) ) _clsLocConfiguration.languageChangedFlag = true;
                 }
-                catch( System.UnauthorizedAccessException ) { }
-                catch( System.IO.IOException )              { }
+                catch( System.UnauthorizedAccessException ex ) { MessageBox.Show( ex.Message ,_clsParent.clsCombase.strSYSmessageLicenseTitle ,MessageBoxButtons.OK ,MessageBoxIcon.Error ); }
+                catch( System.IO.IOException ex )              { MessageBox.Show( ex.Message ,_clsParent.clsCombase.strSYSmessageLicenseTitle ,MessageBoxButtons.OK ,MessageBoxIcon.Error ); }
             }
         }
         #endregion
