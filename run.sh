@@ -22,7 +22,7 @@ start)
     log=$(mktemp)
     mono stubs/LicenseService/bin/Debug/net48/LicenseService.exe "$port" stubs/LicenseService/sample.xml > "$log" 2>&1 &
     service=$!
-    trap 'kill $service 2>/dev/null; rm -f "$log"' EXIT
+    trap 'kill $service 2>/dev/null || true; rm -f "$log"' EXIT
     until grep -q listening "$log"; do
         kill -0 $service 2>/dev/null || { cat "$log"; exit 1; }
         sleep 0.2
